@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -129,7 +128,7 @@ public static class Player
     // The public method of the scene's script that has it, with the text, scene object, prefab or clip named.
     static Action Handler(string method, string argument)
     {
-        foreach (var script in SceneManager.roots.SelectMany(Tree).Select(g => g.GetComponent<MonoBehaviour>()).Where(s => s != null))
+        foreach (var script in SceneManager.All().Select(g => g.GetComponent<MonoBehaviour>()).Where(s => s != null))
         {
             var found = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
             var parameters = found?.GetParameters();
@@ -150,12 +149,7 @@ public static class Player
         return typeof(UIManager).GetFields().Select(f => f.GetValue(ui)).OfType<AudioClip>().FirstOrDefault(c => c.name == name);
     }
 
-    public static GameObject Find(string name) => SceneManager.roots.SelectMany(Tree).FirstOrDefault(g => g.name == name);
-
-    static IEnumerable<GameObject> Tree(GameObject root)
-    {
-        return Enumerable.Range(0, root.transform.childCount).SelectMany(i => Tree(root.transform.GetChild(i).gameObject)).Prepend(root);
-    }
+    public static GameObject Find(string name) => SceneManager.All().FirstOrDefault(g => g.name == name);
 
     // The scene as the screen would show it, and the camera's audio.
     public static string Show()

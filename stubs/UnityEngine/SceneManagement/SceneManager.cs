@@ -66,7 +66,8 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        internal static IEnumerable<GameObject> All() => roots.ToArray().SelectMany(Tree);
+        // Every object of the scene, each before its children.
+        public static IEnumerable<GameObject> All() => roots.ToArray().SelectMany(Tree);
 
         static IEnumerable<GameObject> Tree(GameObject root) => root.transform.children.SelectMany(child => Tree(child.gameObject)).Prepend(root);
 
