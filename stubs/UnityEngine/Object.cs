@@ -28,7 +28,7 @@ namespace UnityEngine
             var copy = new GameObject(original.name) { tag = original.tag };
             copy.SetActive(original.activeSelf);
             copy.transform.localPosition = original.transform.localPosition;
-            copy.transform.rotation = original.transform.rotation;
+            copy.transform.localRotation = original.transform.localRotation;
             foreach (var component in original.components.Skip(1))
             {
                 copy.Attach(component.Clone());
