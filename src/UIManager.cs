@@ -131,9 +131,10 @@ public class UIManager : MonoBehaviour {
                 lastDistance = currentDustance;
             } 
         }
-        else
+        else if (Input.touchCount > 2 || cameraOrbitateSensitivity == Vector3.zero)
         {
-            // With three or more fingers, auto orbit is also turned back on.
+            // With no finger, auto orbit comes back once a swipe or rotate button has eased out;
+            // with three or more fingers, at once.
             autoOrbitCamera = true;
         }
 
@@ -343,9 +344,11 @@ public class UIManager : MonoBehaviour {
     {
         // The pivot is reset so orbiting starts from a neutral angle.
         Camera.main.transform.parent.transform.eulerAngles = Vector3.zero;
-        // The camera is placed 100 units behind the pivot on local z, but zoomTargetPosition is
-        // not reset, so Zoom then eases the camera back toward the old target.
+        // The camera is placed 100 units behind the pivot on local z, and the zoom target and
+        // orbit speed are reset with it, so the camera stays there.
         Camera.main.transform.localPosition = new Vector3(0, 0, -100);
+        zoomTargetPosition = Camera.main.transform.localPosition;
+        cameraOrbitateSensitivity = Vector3.zero;
         Camera.main.transform.localEulerAngles = Vector3.zero;
     }
 

@@ -62,6 +62,8 @@ public class JobTests
         Play("touch 100 100 200 100", "touch 90 100 210 100");
         Assert.Equal(-90, UIManager.zoomTargetPosition.z);
         Assert.True(Of("Main Camera").localPosition.z > -100);
+        // Lifted, the swipe eases out before the camera orbits by itself.
+        Play("wait 3");
         var turned = Of("Pivot").eulerAngles.y;
         Play("wait 1");
         Assert.Equal(turned + 10, Of("Pivot").eulerAngles.y, 1);
@@ -76,9 +78,12 @@ public class JobTests
         var turned = Of("Pivot").eulerAngles.y;
         Play("click RotateCameraYAxis left");
         Assert.Equal(turned + 10, Of("Pivot").eulerAngles.y, 3);
+        // Lifted, the turn eases out to ten times the button's speed.
+        Play("wait 1");
+        Assert.Equal(turned + 100, Of("Pivot").eulerAngles.y, 0);
         Play("wait 1", "click RestartCamera");
         Assert.Equal(Vector3.zero, Of("Pivot").eulerAngles);
-        Assert.Equal(-99.5f, Of("Main Camera").localPosition.z, 3);
+        Assert.Equal(new Vector3(0, 0, -100), Of("Main Camera").localPosition);
     }
 
     [Fact]
