@@ -48,7 +48,7 @@ namespace UnityEngine.SceneManagement
             }
             foreach (var script in behaviours.ToArray())
             {
-                if (script.started && script.gameObject.activeInHierarchy && behaviours.Contains(script))
+                if (script.started && script.gameObject.activeInHierarchy)
                 {
                     Call(script, "Update");
                 }
