@@ -55,7 +55,7 @@ public class UIManager : MonoBehaviour {
 
     //pinch zoom utils
     private Touch touch;
-    private float currentDustance;
+    private float currentDistance;
     private float lastDistance;
 
     void Start()
@@ -113,11 +113,11 @@ public class UIManager : MonoBehaviour {
 
                 Touch touchZero = Input.GetTouch(0);
                 Touch touchOne = Input.GetTouch(1);
-                currentDustance = Vector2.Distance(touchZero.position, touchOne.position);
+                currentDistance = Vector2.Distance(touchZero.position, touchOne.position);
 
                 // A widening pinch zooms in, and any equal or shrinking distance zooms out.
                 // lastDistance starts at 0, so the first pinch frame always zooms in.
-                if (currentDustance > lastDistance)
+                if (currentDistance > lastDistance)
                 {
                     ZoomIn();
                 }
@@ -128,7 +128,7 @@ public class UIManager : MonoBehaviour {
 
                 // Stored so the next frame compares against this distance; it is not cleared when
                 // fingers lift.
-                lastDistance = currentDustance;
+                lastDistance = currentDistance;
             } 
         }
         else if (Input.touchCount > 2 || cameraOrbitateSensitivity == Vector3.zero)
@@ -353,15 +353,15 @@ public class UIManager : MonoBehaviour {
     }
 
     //method to change rotation speed
-    public void MeshConstantRotationChangeSpeed (string strenght)
+    public void MeshConstantRotationChangeSpeed (string direction)
     {
-        if (strenght == "up")
+        if (direction == "up")
         {
             // There is no upper bound on speed.
             meshConstantRotationSpeed += 0.1f;
         }
         // Decreasing is blocked only at or below zero, so from 0.05 one step can reach -0.05.
-        if (strenght == "down" && meshConstantRotationSpeed > 0)
+        if (direction == "down" && meshConstantRotationSpeed > 0)
         {
             meshConstantRotationSpeed -= 0.1f;
         }
@@ -394,8 +394,8 @@ public class UIManager : MonoBehaviour {
         }
     }
 
-    public void GoToURL(string name)
+    public void GoToURL(string url)
     {
-        Application.OpenURL(name);
+        Application.OpenURL(url);
     }
 }
