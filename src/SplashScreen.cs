@@ -27,7 +27,7 @@ public class SplashScreen : MonoBehaviour {
         if (transition == true || Input.touchCount > 0)
         {
             // The splash object deactivates itself, so Update stops and no second toggle happens.
-            UIManager.TogglerAtSplash(this.gameObject); 
+            UIManager.TogglerAtSplash(gameObject);
             transition = false;
         }
 	}

@@ -184,7 +184,7 @@ public class UIManager : MonoBehaviour {
         }
         
         //instantiates the received prefab
-        var auxModel = (GameObject)Instantiate(prefab);
+        var auxModel = Instantiate(prefab);
         // The new model is parented after the old one, so its child index is 1 until the old one
         // is gone.
         auxModel.transform.parent = GameObject.FindGameObjectWithTag("GeometryManager").transform;
