@@ -46,7 +46,7 @@ public class UIManager : MonoBehaviour {
     public float cameraOrbitateInitSpeed;
     public float cameraVerticalMovementSensitivity;
     /// <summary>
-    /// autoOrbitCoolDown and autoOrbitCoolDownAux are not read in the shown code.
+    /// autoOrbitCoolDown and autoOrbitCoolDownAux are not read.
     /// </summary>
     public float autoOrbitCoolDown;
     private float autoOrbitCoolDownAux;
