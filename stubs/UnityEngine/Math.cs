@@ -29,12 +29,12 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
-        // Approximate, as the engine's: true when closer than 1e-5.
+        // Approximate, as the engine's: true when closer than 1e-5; Equals stays exact, with the hash.
         public static bool operator ==(Vector3 a, Vector3 b) => (a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z) < 1e-10f;
 
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
-        public override bool Equals(object other) => other is Vector3 v && v == this;
+        public override bool Equals(object other) => other is Vector3 v && (x, y, z).Equals((v.x, v.y, v.z));
 
         public override int GetHashCode() => (x, y, z).GetHashCode();
 
